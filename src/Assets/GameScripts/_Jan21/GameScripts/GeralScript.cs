@@ -23,6 +23,7 @@ public class GeralScript : MonoBehaviour {
         CubePhisics.transform.position = new Vector3(Random.Range(-10f, 10f), Random.Range(-5f, 5f), 0);
         TempoIntervalo = 3;
         MaxMoedas = 25;
+        QMoedas = 0;
         Tempo = 60;
         Instantiate(MoedaOuro, new Vector3(Random.Range(-15f, 15f) , Random.Range(-7f, 7f), 0), Quaternion.Euler(0, 0, 0));
         Instantiate(MoedaPrata, new Vector3(Random.Range(-15f, 15f), Random.Range(-7f, 7f), 0), Quaternion.Euler(0, 0, 0));
@@ -49,6 +50,7 @@ public class GeralScript : MonoBehaviour {
             {
                 Destroy(MoedasPrata[i]);
             }
+            QMoedas = 0;
         }
 
         MoedasOuro = GameObject.FindGameObjectsWithTag("MoedaOuro");
