@@ -9,8 +9,10 @@ namespace UnityEngine
 {
     public class Object
     {
+        internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         public string name;
 
+        // An active clone; fields of its components that pointed at the original point at the clone.
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var source = (GameObject)original;
@@ -21,15 +23,14 @@ namespace UnityEngine
             var twins = new Dictionary<object, object> { [source] = copy };
             foreach (var component in source.components)
             {
-                var twin = component.Copy();
-                twins[component] = twin;
-                copy.components.Add(twin);
+                twins[component] = component.Copy();
+                copy.components.Add((Component)twins[component]);
             }
             foreach (var twin in copy.components)
             {
                 for (var type = twin.GetType(); type != null; type = type.BaseType)
                 {
-                    foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
                     {
                         if (field.GetValue(twin) is object value && twins.TryGetValue(value, out var pointed))
                         {
@@ -63,15 +64,8 @@ namespace UnityEngine
             Scene.Objects.Add(this);
         }
 
-        public void SetActive(bool value)
-        {
-            activeSelf = value;
-        }
-
-        public T GetComponent<T>() where T : Component
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public void SetActive(bool value) => activeSelf = value;
+        public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -88,25 +82,10 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            return Active().FirstOrDefault(g => g.name == name);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Active().Where(g => g.tag == tag).ToArray();
-        }
-
-        static IEnumerable<GameObject> Active()
-        {
-            return Scene.Objects.Where(g => g.activeSelf);
-        }
+        public static GameObject Find(string name) => Active().FirstOrDefault(g => g.name == name);
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Active().Where(g => g.tag == tag).ToArray();
+        static IEnumerable<GameObject> Active() => Scene.Objects.Where(g => g.activeSelf);
     }
 
     public class Component : Object
@@ -114,21 +93,9 @@ namespace UnityEngine
         public GameObject gameObject;
 
         public Transform transform => gameObject.transform;
-
-        public T GetComponent<T>() where T : Component
-        {
-            return gameObject.GetComponent<T>();
-        }
-
-        public bool CompareTag(string tag)
-        {
-            return gameObject.tag == tag;
-        }
-
-        internal Component Copy()
-        {
-            return (Component)MemberwiseClone();
-        }
+        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
+        public bool CompareTag(string tag) => gameObject.tag == tag;
+        internal Component Copy() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component
@@ -142,7 +109,7 @@ namespace UnityEngine
 
         internal void Call(string method, params object[] values)
         {
-            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, values);
+            GetType().GetMethod(method, Members)?.Invoke(this, values);
         }
     }
 
@@ -155,6 +122,7 @@ namespace UnityEngine
 
         public static void Load(string name)
         {
+            next = null;
             Objects.Clear();
             Builders[name]();
         }
@@ -169,32 +137,21 @@ namespace UnityEngine
                 behaviour.started = true;
                 behaviour.Call("Start");
             }
-            foreach (var behaviour in behaviours.Where(b => b.started))
+            foreach (var behaviour in behaviours.Where(b => b.started && Live(b)))
             {
-                if (Live(behaviour))
-                {
-                    behaviour.Call("Update");
-                }
+                behaviour.Call("Update");
             }
-            foreach (var body in Objects.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Rigidbody2D>()))
+            foreach (var body in Objects.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Rigidbody2D>()).Where(b => !b.isKinematic))
             {
-                if (!body.isKinematic)
-                {
-                    body.transform.position += body.velocity * deltaTime;
-                }
+                body.transform.position += body.velocity * deltaTime;
             }
             if (next != null)
             {
-                var name = next;
-                next = null;
-                Load(name);
+                Load(next);
             }
         }
 
-        static bool Live(MonoBehaviour behaviour)
-        {
-            return behaviour.enabled && behaviour.gameObject.activeSelf && Objects.Contains(behaviour.gameObject);
-        }
+        static bool Live(MonoBehaviour b) => b.enabled && b.gameObject.activeSelf && Objects.Contains(b.gameObject);
     }
 
     public class Transform
@@ -203,19 +160,16 @@ namespace UnityEngine
         public Quaternion rotation = Quaternion.Euler(0, 0, 0);
         public Vector3 localScale = new Vector3(1, 1, 1);
 
+        // Turns forward (z) to the target, with world up (0, 1, 0).
         public void LookAt(Transform target)
         {
             var forward = target.position - position;
-            var length = (float)Math.Sqrt(forward.x * forward.x + forward.y * forward.y + forward.z * forward.z);
-            var pitch = -Math.Asin(forward.y / length) * 180 / Math.PI;
-            var yaw = Math.Atan2(forward.x, forward.z) * 180 / Math.PI;
-            rotation = Quaternion.Euler((float)pitch, (float)yaw, 0);
+            var pitch = -Math.Atan2(forward.y, Math.Sqrt(forward.x * forward.x + forward.z * forward.z));
+            var yaw = Math.Atan2(forward.x, forward.z);
+            rotation = Quaternion.Euler((float)(pitch * 180 / Math.PI), (float)(yaw * 180 / Math.PI), 0);
         }
 
-        public void Translate(float x, float y, float z)
-        {
-            position += rotation * new Vector3(x, y, z);
-        }
+        public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
     }
 
     public struct Vector2
@@ -233,12 +187,7 @@ namespace UnityEngine
         public static Vector2 right => new Vector2(1, 0);
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
+        public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => Vector3.Lerp(a, b, t);
         public static Vector2 operator *(Vector2 v, float d) => new Vector2(v.x * d, v.y * d);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -258,21 +207,11 @@ namespace UnityEngine
         }
 
         public static Vector3 forward => new Vector3(0, 0, 1);
-
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * t;
-        }
-
-        public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 v, float d) => new Vector3(v.x * d, v.y * d, v.z * d);
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ", " + z.ToString("F2") + ")";
-        }
+        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Quaternion
@@ -282,6 +221,7 @@ namespace UnityEngine
         public float z;
         public float w;
 
+        // Degrees, turning about z, then x, then y.
         public static Quaternion Euler(float x, float y, float z)
         {
             return AngleAxis(y, new Vector3(0, 1, 0)) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, Vector3.forward);
@@ -307,9 +247,8 @@ namespace UnityEngine
 
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
-            var axis = new Vector3(q.x, q.y, q.z);
-            var t = Vector3.Cross(axis, v) * 2;
-            return v + t * q.w + Vector3.Cross(axis, t);
+            var turned = q * new Quaternion { x = v.x, y = v.y, z = v.z } * new Quaternion { x = -q.x, y = -q.y, z = -q.z, w = q.w };
+            return new Vector3(turned.x, turned.y, turned.z);
         }
     }
 
@@ -317,19 +256,16 @@ namespace UnityEngine
     {
         static readonly System.Random source = new System.Random();
 
-        public static float Range(float min, float max)
-        {
-            return min + (float)source.NextDouble() * (max - min);
-        }
+        public static float Range(float min, float max) => min + (float)source.NextDouble() * (max - min);
     }
 
     public enum KeyCode
     {
-        Escape = 27,
-        Space = 32,
-        R = 114,
-        Mouse0 = 323,
-        Mouse1 = 324,
+        Escape,
+        Space,
+        R,
+        Mouse0,
+        Mouse1,
     }
 
     // Keys and mouse buttons the host presses and releases; a press is "down" in the next frame only.
@@ -345,10 +281,7 @@ namespace UnityEngine
             pressed.Add(key);
         }
 
-        public static void Release(KeyCode key)
-        {
-            held.Remove(key);
-        }
+        public static void Release(KeyCode key) => held.Remove(key);
 
         internal static void NextFrame()
         {
@@ -370,28 +303,16 @@ namespace UnityEngine
     {
         public static event Action quitting;
 
-        public static void LoadLevel(string name)
-        {
-            Scene.next = name;
-        }
-
-        public static void Quit()
-        {
-            quitting?.Invoke();
-        }
+        public static void LoadLevel(string name) => Scene.next = name;
+        public static void Quit() => quitting?.Invoke();
     }
 
     public static class Debug
     {
-        public static void Log(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void Log(object message) => Console.WriteLine(message);
 
         // This stand-in has no developer console to clear.
-        public static void ClearDeveloperConsole()
-        {
-        }
+        public static void ClearDeveloperConsole() { }
     }
 
     public class Rigidbody2D : Component
@@ -405,46 +326,27 @@ namespace UnityEngine
             set
             {
                 kinematic = value;
-                if (value)
-                {
-                    velocity = new Vector2(0, 0);
-                }
+                velocity = value ? new Vector2(0, 0) : velocity;
             }
         }
 
         // One fixed step of 0.02 s on a mass of 1.
-        public void AddForce(Vector2 force)
-        {
-            velocity = new Vector2(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
-        }
-
-        public void MovePosition(Vector2 position)
-        {
-            transform.position = position;
-        }
+        public void AddForce(Vector2 force) => velocity = new Vector2(velocity.x + force.x * 0.02f, velocity.y + force.y * 0.02f);
+        public void MovePosition(Vector2 position) => transform.position = position;
     }
 
-    public class Collider2D : Behaviour
-    {
-    }
+    public class Collider2D : Behaviour { }
 
-    public class PolygonCollider2D : Collider2D
-    {
-    }
+    public class PolygonCollider2D : Collider2D { }
 
-    public class SpriteRenderer : Behaviour
-    {
-    }
+    public class SpriteRenderer : Behaviour { }
 
     // There is no sound device: playing only marks the source.
     public class AudioSource : Behaviour
     {
         public bool isPlaying;
 
-        public void Play()
-        {
-            isPlaying = true;
-        }
+        public void Play() => isPlaying = true;
     }
 }
 
