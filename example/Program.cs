@@ -41,12 +41,8 @@ public static class Program
         Click("AngryGasGo");
         Show("Angry Gas");
         GameObject.Find("Slider").GetComponent<Slider>().value = 20;
-        Input.Press(KeyCode.Space);
-        Scenes.Wait(2);
-        Show("Space held 2 s, slider at 20");
-        Input.Release(KeyCode.Space);
-        Scenes.Wait(Scenes.Step);
-        Show("Space let go");
+        Scenes.Hold(KeyCode.Space, 2);
+        Show("Slider at 20, Space held 2 s and let go");
         Scenes.Touch(GameObject.Find("Wave(Clone)"), GameObject.Find("Bola(Clone)"));
         Scenes.Wait(0.5f);
         Show("The wave hits the ball");

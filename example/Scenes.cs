@@ -29,6 +29,15 @@ public static class Scenes
         Input.Release(key);
     }
 
+    // Holds a key down for some seconds, then lets it go for a frame.
+    public static void Hold(KeyCode key, float seconds)
+    {
+        Input.Press(key);
+        Wait(seconds);
+        Input.Release(key);
+        Scene.Frame(Step);
+    }
+
     // A contact as the physics engine reports it: to the object whose scripts react.
     public static void Touch(GameObject reacting, GameObject other)
     {

@@ -17,12 +17,13 @@ public class GameTests
 
     static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-    static void Shoot(float seconds)
+    // A wave grows toward its largest scale and is gone after 2 s.
+    static void GrowsAndGoes(GameObject wave)
     {
-        Input.Press(KeyCode.Space);
-        Scenes.Wait(seconds);
-        Input.Release(KeyCode.Space);
-        Scene.Frame(Scenes.Step);
+        Scenes.Wait(1);
+        Assert.InRange(wave.transform.localScale.x, 1.5f, 2.75f);
+        Scenes.Wait(1.1f);
+        Assert.DoesNotContain(wave, Scene.Objects);
     }
 
     [Fact]
@@ -111,10 +112,7 @@ public class GameTests
         Console.SetOut(log);
         wave.SendMessage("OnTriggerExit2D", null);
         Assert.Equal("Saiu de Colisao", log.ToString().Trim());
-        Scenes.Wait(1);
-        Assert.InRange(wave.transform.localScale.x, 1.5f, 2.75f);
-        Scenes.Wait(1);
-        Assert.DoesNotContain(wave, Scene.Objects);
+        GrowsAndGoes(wave);
     }
 
     [Fact]
@@ -184,13 +182,13 @@ public class GameTests
         Load("Game2");
         var caixa = Find<CaixadeSomScript>("CaixadeSom");
         caixa.SliderAltura.value = 20;
-        Shoot(1);
+        Scenes.Hold(KeyCode.Space, 1);
         Assert.Null(GameObject.Find("Wave(Clone)"));
-        Shoot(7);
+        Scenes.Hold(KeyCode.Space, 7);
         Assert.Equal("Potencia: 3500.0", caixa.PotenciaT.text);
         var wave = GameObject.Find("Wave(Clone)").GetComponent<WaveScalerr>();
         Assert.Equal((3500f, 200f), (wave.ForcaWaveOBJ, wave.AlturaForcaOBJ));
-        Shoot(1);
+        Scenes.Hold(KeyCode.Space, 1);
         Assert.Equal("Potencia: 3500.0", caixa.PotenciaT.text);
     }
 
@@ -199,23 +197,20 @@ public class GameTests
     {
         Load("Game2");
         Find<CaixadeSomScript>("CaixadeSom").SliderAltura.value = 20;
-        Shoot(2);
+        Scenes.Hold(KeyCode.Space, 2);
         var wave = GameObject.Find("Wave(Clone)");
         var ball = GameObject.Find("Bola(Clone)");
         Scenes.Touch(wave, ball);
         var velocity = ball.GetComponent<Rigidbody2D>().velocity;
         Assert.Equal((20f, 4f), (velocity.x, velocity.y));
-        Scenes.Wait(1);
-        Assert.InRange(wave.transform.localScale.x, 1.5f, 2.75f);
-        Scenes.Wait(1.1f);
-        Assert.DoesNotContain(wave, Scene.Objects);
+        GrowsAndGoes(wave);
     }
 
     [Fact]
     public void Job13_BallBurstsAfterTheShot()
     {
         Load("Game2");
-        Shoot(2);
+        Scenes.Hold(KeyCode.Space, 2);
         var ball = GameObject.Find("Bola(Clone)");
         Scenes.Wait(2.4f);
         Assert.True(ball.GetComponent<SpriteRenderer>().enabled);
@@ -250,7 +245,7 @@ public class GameTests
         Load("Game2");
         var caixa = Find<CaixadeSomScript>("CaixadeSom");
         Assert.True(caixa.Mapa1.activeSelf && !caixa.Mapa2.activeSelf && !caixa.Mapa10.activeSelf);
-        Shoot(2);
+        Scenes.Hold(KeyCode.Space, 2);
         var ball = GameObject.Find("Bola(Clone)");
         Scenes.Tap(KeyCode.R);
         Assert.True(CaixadeSomScript.PodeAtacar);
