@@ -17,7 +17,7 @@ public static class Program
         Scene.Load("Menu");
         Console.WriteLine("Menu: buttons Cube Physics, Angry Gas, Exit");
 
-        Click("CubePhysicsGo");
+        Click(menu => menu.CubePhysicsGo());
         Show("Cube Physics");
         Scenes.Tap(KeyCode.Space);
         Scenes.Wait(0.1f);
@@ -38,7 +38,7 @@ public static class Program
         Scenes.Tap(KeyCode.Escape);
         Console.WriteLine("Escape: back to the menu");
 
-        Click("AngryGasGo");
+        Click(menu => menu.AngryGasGo());
         Show("Angry Gas");
         GameObject.Find("Slider").GetComponent<Slider>().value = 20;
         Scenes.Hold(KeyCode.Space, 2);
@@ -55,12 +55,12 @@ public static class Program
         Show("5 s later");
         Scenes.Tap(KeyCode.Escape);
         Console.WriteLine("Escape: back to the menu");
-        Click("ExitGame");
+        Click(menu => menu.ExitGame());
     }
 
-    static void Click(string button)
+    static void Click(Action<MenuScript> button)
     {
-        typeof(MenuScript).GetMethod(button).Invoke(GameObject.Find("Menu").GetComponent<MenuScript>(), null);
+        button(GameObject.Find("Menu").GetComponent<MenuScript>());
         Scenes.Wait(2 * Scenes.Step);
     }
 
